@@ -20,7 +20,7 @@ namespace PkiCache
         bool cacheFingerprint = false;
 
 
-       if (owner is Form parent && parent != null) {
+       if (owner is Form parent) {
        programName = parent.Text;
           if (parent.InvokeRequired) {// we are not in the UI thread for the program
             parent.Invoke(new Action(() => { // so invoke the dialog function within the owner
@@ -52,7 +52,7 @@ namespace PkiCache
 
 
 
-    private static bool ShowAcknowledgeDialog(System.Windows.Forms.IWin32Window owner, string ipAddress, string fingerprint, out bool cacheFingerprint, PkiService pkiService, string programName = "", Icon launchingIcon = null) {
+    private static bool ShowAcknowledgeDialog(IWin32Window owner, string ipAddress, string fingerprint, out bool cacheFingerprint, PkiService pkiService, string programName = "", Icon launchingIcon = null) {
       AcknowledgeFingerprint acknowledgeFingerprint = new AcknowledgeFingerprint(ipAddress, fingerprint, programName, pkiService, launchingIcon);
       acknowledgeFingerprint.ShowDialog(owner);
       cacheFingerprint = false;
