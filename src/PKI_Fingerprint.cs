@@ -13,7 +13,6 @@ namespace PkiCache
         returnResult(true, "The communications fingerprint \"" + fingerprint + "\" was previously authenticated.");
       }
       else {
-        string result = "";
         string launchAdvice = "";
         bool approved = false;
         string programName = "";
@@ -44,7 +43,7 @@ namespace PkiCache
         }
         PkiParentProcessDetails pkiParentProcessDetails = new PkiParentProcessDetails(programName, launchAdvice);
 
-        result = pkiService.ProcessFingerprint(fingerprint, ipAddress, approved, cacheFingerprint, pkiParentProcessDetails);
+        string result = pkiService.ProcessFingerprint(fingerprint, ipAddress, approved, cacheFingerprint, pkiParentProcessDetails);
         
         returnResult(approved, result);
       }
